@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class CameraShake : MonoBehaviour
+{
+	[SerializeField]
+    private Transform camTransform;
+
+	public float shakeAmount = 0.7f;
+
+    void Update()
+    {
+        camTransform.localPosition += Random.insideUnitSphere * shakeAmount;
+    }
+
+    public void ShowTime(float _LifeTime = 3)
+    {
+        // Update runs only while the component is enabled; INVOKE_HideScrpit disables it after
+        // _LifeTime seconds.
+        enabled = true;
+        Invoke("INVOKE_HideScrpit",_LifeTime);
+    }
+
+    void INVOKE_HideScrpit()
+    {
+        enabled = false;
+    }
+}
