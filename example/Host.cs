@@ -104,6 +104,7 @@ public partial class Host
         Text x => $" \"{x.text}\"",
         Image x => (x.sprite ? " sprite=" + x.sprite.name : "") + (x.fillAmount < 1f ? $" fill={x.fillAmount:F2}" : ""),
         Slider x => $" value={x.value}/{x.maxValue}",
+        RectTransform x when x.anchoredPosition.x != 0f => $" x={x.anchoredPosition.x:F0}",
         CanvasGroup x => $" alpha={x.alpha:F2}" + (x.blocksRaycasts ? "" : " blocked"),
         Button x when !x.interactable => " (off)",
         Animator x when x.state != null => $" [{x.state}]",

@@ -62,7 +62,7 @@ namespace DG.Tweening
 
         public static void DOKill(this Component target)
         {
-            foreach (var t in TweenRunner.tweens.Where(t => t.target == target)) t.Kill();
+            foreach (var t in TweenRunner.tweens.Where(t => ReferenceEquals(t.target, target))) t.Kill();
         }
     }
 
