@@ -27,7 +27,8 @@ public class Enemy_LandSlideStone : MonoBehaviour
     public void OnChildCollisionEnter2D(Collision2D col,GameObject sourceObject)
     {
         if (!col.transform.tag.Equals("Player")) return;
-        // m_Wait ignores enter and exit events for 0.6 s after each counted touch.
+        m_PlayerStay = true;
+        // m_Wait ignores touches and the warning's hiding for 0.6 s after each counted touch.
         if (m_Wait) return;
         m_Wait = true;
         // Child names must look like "Name_1": the integer after the first underscore is the index
@@ -35,10 +36,10 @@ public class Enemy_LandSlideStone : MonoBehaviour
         m_Rigidbody2Ds[int.Parse(sourceObject.name.Split(new char[] { '_' })[1])].GetComponent<SpriteRenderer>().color = m_BadColor;
         CancelInvoke("INVOKE_Wait");
         Invoke("INVOKE_Wait", 0.6f);
-        m_PlayerStay = true;
         UpdateLandSlideStone();
-        // Touching again after the collapse has been scheduled kills at once.
-        if(m_BadIndex >= 2)
+        // Touching again after the collapse has been scheduled kills at once; this touch's own
+        // count makes it 2 when the touch itself schedules it.
+        if(m_BadIndex > 2)
         {
             PlayerController.Instance.KillPlayer(true);
         }
@@ -47,8 +48,8 @@ public class Enemy_LandSlideStone : MonoBehaviour
     public void OnChildCollisionExit2D(Collision2D col)
     {
         if (!col.transform.tag.Equals("Player")) return;
-        if (m_Wait) return;
         m_PlayerStay = false;
+        if (m_Wait) return;
         LevelManager.Instance.m_WarningPanelAnimator.Play("WarningPanel_Hide");
     }
 
@@ -82,7 +83,7 @@ public class Enemy_LandSlideStone : MonoBehaviour
             m_Rigidbody2Ds[i].AddForce(-Vector2.up * 800.0f);
 			m_Rigidbody2Ds[i].GetComponent<SpriteRenderer>().color = m_BadColor;
 		}
-		// m_PlayerStay is cleared only by an exit outside the debounce window.
+		// m_PlayerStay holds while the player touches a stone.
 		if (m_PlayerStay)
         {
             PlayerController.Instance.KillPlayer(true);

@@ -84,9 +84,13 @@ public class HazardTests
         staying.Run("wait 5.4");
         Assert.True(LevelManager.Instance.m_IsGameOver);
 
+        // A second touch before the 5 s brings the collapse 0.3 s on, and it kills.
         var touching = PastTheBird();
         touching.Climb(3);
         touching.Run("wait 0.1");
+        Assert.False(LevelManager.Instance.m_IsGameOver);
+        touching.Run("wait 0.3");
+        Assert.Matches(@"Stone_0 .* falling", touching.Look());
         Assert.True(LevelManager.Instance.m_IsGameOver);
     }
 
