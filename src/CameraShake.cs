@@ -7,9 +7,16 @@ public class CameraShake : MonoBehaviour
 
 	public float shakeAmount = 0.7f;
 
+    private Vector3 originalPos;
+
+    void OnEnable()
+    {
+        originalPos = camTransform.localPosition;
+    }
+
     void Update()
     {
-        camTransform.localPosition += Random.insideUnitSphere * shakeAmount;
+        camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;
     }
 
     public void ShowTime(float _LifeTime = 3)
@@ -23,5 +30,6 @@ public class CameraShake : MonoBehaviour
     void INVOKE_HideScrpit()
     {
         enabled = false;
+        camTransform.localPosition = originalPos;
     }
 }

@@ -176,13 +176,16 @@ public class MenuTests
     {
         var host = Play.Start(map: 1);
         host.Climb(3);
-        host.Run("wait 2.1");
+        host.Run("wait 1.9");
+        var before = LevelManager.Instance.m_MainCamera.transform.position;
+        host.Run("wait 0.2");
         var shaking = LevelManager.Instance.m_MainCamera.transform.position;
         host.Run("wait 0.1");
         Assert.False(shaking == LevelManager.Instance.m_MainCamera.transform.position);
         host.Run("wait 3");
         Assert.False(LevelManager.Instance.m_MainCameraShake.enabled);
         var still = LevelManager.Instance.m_MainCamera.transform.position;
+        Assert.True(((Vector2)(still - before)).magnitude < 0.05f);
         host.Run("wait 0.5");
         Assert.True(still == LevelManager.Instance.m_MainCamera.transform.position);
     }
