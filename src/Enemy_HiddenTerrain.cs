@@ -3,9 +3,14 @@ using UnityStandardAssets.Cameras;
 
 public class Enemy_HiddenTerrain : MonoBehaviour
 {
+    private bool IsUsed;
+
 	void OnCollisionEnter2D(Collision2D col)
     {
         if (!col.transform.tag.Equals("Player")) return;
+        // IsUsed makes the hidden level start only once, so the +2 below stays paired.
+        if (IsUsed) return;
+        IsUsed = true;
         // Touch input is blocked for the 0.5 s until INVOKE_Jump turns it back on.
         LevelManager.Instance.m_OperationCanvasGroup.blocksRaycasts = false;
         // Recorded before StartHiddenLevel runs.

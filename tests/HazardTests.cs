@@ -153,6 +153,8 @@ public class HazardTests
         Assert.True(PlayerPosition == new Vector3(0, 9.4f));
         Assert.True(LevelManager.Instance.m_OperationCanvasGroup.blocksRaycasts);
         Assert.DoesNotContain("HiddenFlash", host.Look());
+        // Climbing back onto the hidden terrain before it goes starts nothing again.
+        Assert.Contains("player=(0.00, 10.80, 0.00)", host.Run("hold 1"));
         host.Run("wait 2");
         Assert.Equal(3f, camera.m_MoveSpeed);
         Assert.Contains("player=(0.00, 11.60, 0.00)", host.Run("hold 2"));
