@@ -41,8 +41,7 @@ public class Enemy_Bird : MonoBehaviour
                 IsShot = true;
                 m_Collider2D.enabled = false;
                 m_Animator.enabled = false;
-                // KillBird is scheduled only on the ray path; the contact path only schedules the
-                // tilt reset.
+                // KillBird is scheduled on the ray path and on the contact path alike.
                 Invoke("KillBird", 1.5f);
                 Invoke("INVOKE_WaitBirdAngleBack", 0.5f);
                 PlayerController.Instance.KillPlayer(true);
@@ -85,6 +84,7 @@ public class Enemy_Bird : MonoBehaviour
         PlayerController.Instance.KillPlayer(true);
         GlobalManager.Play2DAudioClips(AssetManager.Instance.m_AudioClips[11]);
         GlobalManager.Play2DAudioClips(AssetManager.Instance.m_AudioClips[11]);
+        Invoke("KillBird", 1.5f);
         Invoke("INVOKE_WaitBirdAngleBack", 0.5f);
     }
 
