@@ -44,9 +44,9 @@ public class GameSettingManager : MonoBehaviour
 	{
 		// Flag 0 means on (the default), 1 means off; other values leave volume and sprites
 		// unchanged.
-		int @int = PlayerPrefs.GetInt("GameVolumeFlag", 0);
-		int int2 = PlayerPrefs.GetInt("GameVibrateFlag", 0);
-		switch (@int)
+		int volumeFlag = PlayerPrefs.GetInt(m_VolumePrefs, 0);
+		int vibrateFlag = PlayerPrefs.GetInt(m_VibratePrefs, 0);
+		switch (volumeFlag)
 		{
 		case 0:
 			AudioListener.volume = 1f;
@@ -58,7 +58,7 @@ public class GameSettingManager : MonoBehaviour
 			m_GameVolumeImage.sprite = m_ButtonSprites[0];
 			break;
 		}
-		switch (int2)
+		switch (vibrateFlag)
 		{
 		case 0:
 			m_GameVibrateImage.sprite = m_ButtonSprites[1];
@@ -71,13 +71,13 @@ public class GameSettingManager : MonoBehaviour
 
 	public void OnAudioButtonDown()
 	{
-		switch (PlayerPrefs.GetInt("GameVolumeFlag", 0))
+		switch (PlayerPrefs.GetInt(m_VolumePrefs, 0))
 		{
 		case 0:
-			PlayerPrefs.SetInt("GameVolumeFlag", 1);
+			PlayerPrefs.SetInt(m_VolumePrefs, 1);
 			break;
 		case 1:
-			PlayerPrefs.SetInt("GameVolumeFlag", 0);
+			PlayerPrefs.SetInt(m_VolumePrefs, 0);
 			break;
 		}
 		UpdateGameVolume();
@@ -87,13 +87,13 @@ public class GameSettingManager : MonoBehaviour
 	{
 		// Only the stored flag and its button sprite change here; nothing in this class acts on
 		// the vibrate setting itself.
-		switch (PlayerPrefs.GetInt("GameVibrateFlag", 0))
+		switch (PlayerPrefs.GetInt(m_VibratePrefs, 0))
 		{
 		case 0:
-			PlayerPrefs.SetInt("GameVibrateFlag", 1);
+			PlayerPrefs.SetInt(m_VibratePrefs, 1);
 			break;
 		case 1:
-			PlayerPrefs.SetInt("GameVibrateFlag", 0);
+			PlayerPrefs.SetInt(m_VibratePrefs, 0);
 			break;
 		}
 		UpdateGameVolume();

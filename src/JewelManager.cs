@@ -23,24 +23,24 @@ public class JewelManager : MonoBehaviour
 	{
 		if (Time.frameCount % 20 == 0)
 		{
-			m_JewelText.text = PlayerPrefs.GetInt("GameCurrentJewel", 0).ToString();
+			m_JewelText.text = PlayerPrefs.GetInt(m_JewelPlayerPrefs, 0).ToString();
 		}
 	}
 
 	public int GetJewel()
 	{
-		return PlayerPrefs.GetInt("GameCurrentJewel", 0);
+		return PlayerPrefs.GetInt(m_JewelPlayerPrefs, 0);
 	}
 
 	public void AddJewel(int _value)
 	{
-		PlayerPrefs.SetInt("GameCurrentJewel", PlayerPrefs.GetInt("GameCurrentJewel", 0) + _value);
+		PlayerPrefs.SetInt(m_JewelPlayerPrefs, PlayerPrefs.GetInt(m_JewelPlayerPrefs, 0) + _value);
 		AnnounceBox.Instance.Show("Get gems + " + _value + " ！");
 	}
 
 	public void DelJewel(int _value)
 	{
 		// No floor check: removing more than held stores a negative balance.
-		PlayerPrefs.SetInt("GameCurrentJewel", PlayerPrefs.GetInt("GameCurrentJewel", 0) - _value);
+		PlayerPrefs.SetInt(m_JewelPlayerPrefs, PlayerPrefs.GetInt(m_JewelPlayerPrefs, 0) - _value);
 	}
 }
