@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		// After more than 2 seconds the window closes, so the next press warns again.
-		if (IsTiming && (double)(Time.time - CountDown) > 2.0)
+		if (IsTiming && Time.time - CountDown > 2.0)
 		{
 			CountDown = 0f;
 			IsTiming = false;

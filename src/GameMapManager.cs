@@ -17,9 +17,9 @@ public class GameMapManager : MonoBehaviour
 		}
 		else
 		{
-			int num = ReturnRandomMapListIndex();
-			m_MapList[num].SetActive(true);
-			Debug.LogWarning("地图index = " + num);
+			int mapIndex = ReturnRandomMapListIndex();
+			m_MapList[mapIndex].SetActive(true);
+			Debug.LogWarning("地图index = " + mapIndex);
 		}
 	}
 
@@ -29,13 +29,13 @@ public class GameMapManager : MonoBehaviour
 	/// </summary>
 	private int ReturnRandomMapListIndex()
 	{
-		int num;
+		int mapIndex;
 		do
 		{
-			num = Random.Range(0, m_MapList.Length);
+			mapIndex = Random.Range(0, m_MapList.Length);
 		}
-		while (m_MapList.Length > 1 && num == PlayerPrefs.GetInt("LastMapListIndex", 0));
-		PlayerPrefs.SetInt("LastMapListIndex", num);
-		return num;
+		while (m_MapList.Length > 1 && mapIndex == PlayerPrefs.GetInt("LastMapListIndex", 0));
+		PlayerPrefs.SetInt("LastMapListIndex", mapIndex);
+		return mapIndex;
 	}
 }

@@ -108,13 +108,11 @@ public class LevelManager : MonoBehaviour
     void Update()
     {
 
-        bool _bool = true;
-
         //摁在屏幕上面的时候
         if (m_OperationDown)
         {
             // 计算工具大小
-            float _float = Time.deltaTime + m_DragAddValue;
+            float _scaleStep = Time.deltaTime + m_DragAddValue;
 
             // 如果工具的大小超过设置的最大值时候
             if (PlayerController.Instance.PlayerToolController.transform.localScale.y >= PlayerController.Instance.PlayerToolController.m_MaxLocalScale)
@@ -135,12 +133,12 @@ public class LevelManager : MonoBehaviour
             if (!PlayerController.Instance.PlayerToolController.m_ToolScaleMode)
             {
                 // 放大工具的大小
-                PlayerController.Instance.PlayerToolController.transform.localScale += new Vector3(_float, _float, _float);
+                PlayerController.Instance.PlayerToolController.transform.localScale += new Vector3(_scaleStep, _scaleStep, _scaleStep);
             }
-            else if (PlayerController.Instance.PlayerToolController.m_ToolScaleMode == _bool)
+            else if (PlayerController.Instance.PlayerToolController.m_ToolScaleMode)
             {
                 // 缩小工具的大小
-                PlayerController.Instance.PlayerToolController.transform.localScale -= new Vector3(_float, _float, _float);
+                PlayerController.Instance.PlayerToolController.transform.localScale -= new Vector3(_scaleStep, _scaleStep, _scaleStep);
             }
         }
 

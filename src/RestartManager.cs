@@ -29,15 +29,15 @@ public class RestartManager : MonoBehaviour
         m_ScoreText.text = ScoreManager.Instance.GetScore().ToString();
 
         // -1 marks that no high score has been saved and shows "GO GO!".
-        int _int = PlayerPrefs.GetInt("HighScore", -1);
+        int _highScore = PlayerPrefs.GetInt("HighScore", -1);
 
-        if(_int == -1)
+        if(_highScore == -1)
         {
             m_MaxScoreText.text = "GO GO!";
         }
         else
         {
-            m_MaxScoreText.text = "BEST: " + _int;
+            m_MaxScoreText.text = "BEST: " + _highScore;
         }
         
         gameObject.SetActive(true);
