@@ -21,13 +21,13 @@ public class CameraShake : MonoBehaviour
 
     public void ShowTime(float _LifeTime = 3)
     {
-        // Update runs only while the component is enabled; INVOKE_HideScrpit disables it after
+        // Update runs only while the component is enabled; INVOKE_HideScript disables it after
         // _LifeTime seconds.
         enabled = true;
-        Invoke("INVOKE_HideScrpit",_LifeTime);
+        Invoke("INVOKE_HideScript",_LifeTime);
     }
 
-    void INVOKE_HideScrpit()
+    void INVOKE_HideScript()
     {
         enabled = false;
         camTransform.localPosition = originalPos;

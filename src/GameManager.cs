@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour
 
 	private void Update()
 	{
-		EixtDetection();
+		ExitDetection();
 		// Eases time back up by 0.01 per frame after focus loss froze it; from 0 that takes 100
 		// frames to reach full speed, clamped at 1.
 		if (m_IsGame && Time.timeScale < 1f)
@@ -50,7 +50,7 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
-	private void EixtDetection()
+	private void ExitDetection()
 	{
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
