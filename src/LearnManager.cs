@@ -3,10 +3,10 @@ using UnityEngine.UI;
 
 public class LearnManager : MonoBehaviour
 {
-    private bool Flag;
+    private bool IsHoldHint;
 
 
-    int thisIndex;
+    int releaseCount;
 
     [SerializeField]
     private Transform m_ToolTransform;
@@ -40,7 +40,7 @@ public class LearnManager : MonoBehaviour
             return;
         }
 
-        if (thisIndex >= 3)
+        if (releaseCount >= 3)
         {
             m_TEXTUI.gameObject.SetActive(false);
 
@@ -49,23 +49,23 @@ public class LearnManager : MonoBehaviour
             return;
         }
 
-        // Flag flips only when the 2.6 scale threshold is crossed, so each hint text is set once
-        // per crossing rather than every frame.
-        if (!Flag)
+        // IsHoldHint flips only when the 2.6 scale threshold is crossed, so each hint text is set
+        // once per crossing rather than every frame.
+        if (!IsHoldHint)
         {
             if (m_ToolTransform.localScale.y < 2.6f)
             {
-                Flag = true;
+                IsHoldHint = true;
                 m_TEXTUI.gameObject.SetActive(true);
 
                 m_TEXTUI.text = "Hold to get ready";
             }
         }
-        else if (Flag)
+        else if (IsHoldHint)
         {
             if (m_ToolTransform.localScale.y >= 2.6f)
             {
-                Flag = false;
+                IsHoldHint = false;
                 m_TEXTUI.gameObject.SetActive(true);
                 m_TEXTUI.text = "Release to swing";
             }
@@ -78,7 +78,7 @@ public class LearnManager : MonoBehaviour
             if (m_ToolTransform.localScale.y >= 2.6f)
             {
                 m_TEXTUI.gameObject.SetActive(false);
-                thisIndex++;
+                releaseCount++;
             }
         }
     }
